@@ -1307,6 +1307,7 @@ namespace WindowsApplication1
             checkBox1.Checked = man.chkOutputChar;
             numericUpDown1.Value = man.outputChar;
             chkCPMOut.Checked = man.outputcpm;
+            writeln_resp.Checked = man.writeln_resp;
         }
         /// <summary>
         /// Handles deviceName changes by loading preset port settings into the controls. Nothing is

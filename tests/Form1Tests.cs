@@ -170,5 +170,21 @@ namespace WindowsApplication1
                     second.Kill();
             }
         }
+
+        [Test]
+        public void SaveSettings_KeepsWritelnResponse()
+        {
+            Form1 form = Start(null);
+            Call(form, "button3_Click", null, EventArgs.Empty);
+            ComboBox device = Get<ComboBox>(form, "deviceName");
+            device.SelectedItem = "Canon RK-TX";
+            PickPort(form);
+            Call(form, "button4_Click", null, EventArgs.Empty);
+            StringAssert.Contains("writeln_resp=\"True\"", (string)Call(form, "getIniValue", "mach0"));
+            Assert.IsTrue((bool)Get(Get<TabPage>(form, "tabPage1").Tag, "writeln_resp"));
+
+            device.SelectedItem = "TOPCON KR-8800";
+            Assert.IsFalse(Get<CheckBox>(form, "writeln_resp").Checked);
+        }
     }
 }
