@@ -1747,7 +1747,25 @@ NAK, text will be sent again for maximum of five times. Timeout is about one min
 
         private void button1_Click_1(object sender, EventArgs e)
         {
-
+            // A .url file is plain text, and Windows opens it from the Desktop and Startup folders.
+            // The program reads mach.ini from its working folder, so the shortcut starts it in its
+            // own folder. A folder that GetFolderPath doesn't know gives "" and is skipped.
+            string shortcut = "[InternetShortcut]\r\nURL=" + new Uri(Application.ExecutablePath).AbsoluteUri +
+                "\r\nWorkingDirectory=" + Path.GetDirectoryName(Application.ExecutablePath) + "\r\n";
+            string file = Path.GetFileNameWithoutExtension(Application.ExecutablePath) + ".url";
+            foreach (string dir in new string[] { Environment.GetFolderPath(Environment.SpecialFolder.Desktop), Environment.GetFolderPath(Environment.SpecialFolder.Startup) })
+            {
+                if (dir.Equals(""))
+                    continue;
+                try
+                {
+                    File.WriteAllText(Path.Combine(dir, file), shortcut);
+                }
+                catch (Exception ex)
+                {
+                    label17.Text = "Unable to create shortcut in " + dir + ".\r\n" + ex;
+                }
+            }
         }
 
         private void label16_DoubleClick(object sender, EventArgs e)

@@ -186,5 +186,25 @@ namespace WindowsApplication1
             device.SelectedItem = "TOPCON KR-8800";
             Assert.IsFalse(Get<CheckBox>(form, "writeln_resp").Checked);
         }
+
+        [Test]
+        public void ShortcutButton_WritesDesktopShortcut()
+        {
+            Form1 form = Start(null);
+            // Mono reads HOME once a process, so the Desktop folder is named the XDG way.
+            Directory.CreateDirectory(Path.Combine(dir, "Desktop"));
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", Path.Combine(dir, "Desktop"));
+            try
+            {
+                Call(form, "button1_Click_1", null, EventArgs.Empty);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", null);
+            }
+            string[] links = Directory.GetFiles(Path.Combine(dir, "Desktop"), "*.url");
+            Assert.AreEqual(1, links.Length);
+            StringAssert.Contains("\r\nURL=" + new Uri(Application.ExecutablePath).AbsoluteUri + "\r\n", File.ReadAllText(links[0]));
+        }
     }
 }
