@@ -1176,7 +1176,7 @@ namespace WindowsApplication1
                 string RK1 = getAverage(RKR, 0, 5, 3, 1);
                 string RK2 = getAverage(RKR, 5, 10, 3, 1);
                 string RK3 = getMedian(RKR, 10, 16, 0);
-                string RK4 = getMedian(RKR, 16, 19, 1);
+                string RK4 = getMedian(RKR, 16, 19, 2);
                 string LK1 = getAverage(LKR, 0, 5, 3, 1);
                 string LK2 = getAverage(LKR, 5, 10, 3, 1);
                 string LK3 = getMedian(LKR, 10, 16, 0);
