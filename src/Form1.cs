@@ -1023,9 +1023,9 @@ namespace WindowsApplication1
                 ret.Append("<n>" + L1 + L2 + "x" + L3 + "</n>");
 
 
-                // The positions 6 and 13 count in the text after convertDiopter, and 13 counts the
-                // "/" already inserted at 6.
-                ret.Append("<o>" + getSection(RKR, new int[][] { new int[] { 0, 5, 1 }, new int[] { 5, 10, 1 }, new int[] { 15, 18 } }, new string[][] { new string[] { "6", "/" }, new string[] { "13", " @" } }) + "</o>");
+                // The positions 5 and 11 count in the text after convertDiopter, and 11 counts the
+                // "/" already inserted at 5.
+                ret.Append("<o>" + getSection(RKR, new int[][] { new int[] { 0, 5, 1 }, new int[] { 5, 10, 1 }, new int[] { 15, 18 } }, new string[][] { new string[] { "5", "/" }, new string[] { "11", " @" } }) + "</o>");
                 ret.Append("<p>" + RK1 + "</p>");
                 ret.Append("<q>" + RK2 + "</q>");
                 ret.Append("<r>" + RK3 + "</r>");
@@ -1033,7 +1033,7 @@ namespace WindowsApplication1
                 ret.Append("<t>" + RK1 + RK2 + " @" + RK4 + "</t>");
 
 
-                ret.Append("<u>" + getSection(LKR, new int[][] { new int[] { 0, 5, 1 }, new int[] { 5, 10, 1 }, new int[] { 15, 18 } }, new string[][] { new string[] { "6", "/" }, new string[] { "13", " @" } }) + "</u>");
+                ret.Append("<u>" + getSection(LKR, new int[][] { new int[] { 0, 5, 1 }, new int[] { 5, 10, 1 }, new int[] { 15, 18 } }, new string[][] { new string[] { "5", "/" }, new string[] { "11", " @" } }) + "</u>");
                 ret.Append("<v>" + LK1 + "</v>");
                 ret.Append("<w>" + LK2 + "</w>");
                 ret.Append("<x>" + LK3 + "</x>");
@@ -1118,7 +1118,7 @@ namespace WindowsApplication1
                 ret.Append("<n>" + L1 + L2 + "x" + L3 + "</n>");
 
 
-                ret.Append("<o>" + getSection(RKR, new int[][] { new int[] { 0, 5, 1 }, new int[] { 5, 10, 1 }, new int[] { 15, 19 } }, new string[][] { new string[] { "6", "/" }, new string[] { "13", " @" } }) + "</o>");
+                ret.Append("<o>" + getSection(RKR, new int[][] { new int[] { 0, 5, 1 }, new int[] { 5, 10, 1 }, new int[] { 15, 19 } }, new string[][] { new string[] { "5", "/" }, new string[] { "11", " @" } }) + "</o>");
                 ret.Append("<p>" + RK1 + "</p>");
                 ret.Append("<q>" + RK2 + "</q>");
                 ret.Append("<r>" + RK3 + "</r>");
@@ -1126,7 +1126,7 @@ namespace WindowsApplication1
                 ret.Append("<t>" + RK1 + RK2 + " @" + RK4 + "</t>");
 
 
-                ret.Append("<u>" + getSection(LKR, new int[][] { new int[] { 0, 5, 1 }, new int[] { 5, 10, 1 }, new int[] { 15, 19 } }, new string[][] { new string[] { "6", "/" }, new string[] { "13", " @" } }) + "</u>");
+                ret.Append("<u>" + getSection(LKR, new int[][] { new int[] { 0, 5, 1 }, new int[] { 5, 10, 1 }, new int[] { 15, 19 } }, new string[][] { new string[] { "5", "/" }, new string[] { "11", " @" } }) + "</u>");
                 ret.Append("<v>" + LK1 + "</v>");
                 ret.Append("<w>" + LK2 + "</w>");
                 ret.Append("<x>" + LK3 + "</x>");

@@ -258,6 +258,7 @@ namespace WindowsApplication1
         public void Cpm_KR8800()
         {
             string cpm = Cpm("TOPCON KR-8800", KR8800);
+            Assert.AreEqual("43.25/43.75 @ 090\r\n", Tag(cpm, "o").Substring(0, 19));
             Assert.AreEqual("-1.25-0.50x178", Tag(cpm, "i"));
             Assert.AreEqual("+0.50-0.25x90", Tag(cpm, "n"));
             Assert.AreEqual("780", Tag(cpm, "p"));
@@ -272,6 +273,7 @@ namespace WindowsApplication1
         public void Cpm_KR7000()
         {
             string cpm = Cpm("TOPCON KR-7000", KR7000);
+            Assert.AreEqual("43.25/43.75 @090\r\n", Tag(cpm, "o").Substring(0, 18));
             Assert.AreEqual("-1.25-0.50x178", Tag(cpm, "i"));
             Assert.AreEqual("+0.50-0.25x90", Tag(cpm, "n"));
             Assert.AreEqual("-0.75", Tag(cpm, "r"));
