@@ -54,9 +54,8 @@ namespace WindowsApplication1
         }
         public SerialPort getSerial()
         {
-            // The port gets name, baud, parity, data bits and stop bits. hshake is not passed, so
-            // Handshake keeps the SerialPort default.
-            return new SerialPort(port, baud, parity, dbits, sbits);
+            // The port gets name, baud, parity, data bits, stop bits and hshake.
+            return new SerialPort(port, baud, parity, dbits, sbits) { Handshake = hshake };
         }
         public string getXML()
         {

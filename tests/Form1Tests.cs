@@ -409,7 +409,7 @@ namespace WindowsApplication1
         [Test]
         public void ConnectButton_TogglesTheTab()
         {
-            Form1 form = Start("mach2=" + Device("OTHER", dir) + "\r\n");
+            Form1 form = Start("mach2=" + Device("OTHER", dir).Replace("handshake=\"None\"", "handshake=\"XOnXOff\"") + "\r\n");
             Button connect = Get<Button>(form, "button6");
             Label status = Get<Label>(form, "label16");
             Assert.AreEqual("Disconnect", connect.Text);
@@ -419,6 +419,7 @@ namespace WindowsApplication1
             Call(form, "button6_Click", connect, EventArgs.Empty);
             StringAssert.StartsWith("Error: ", status.Text);
             Assert.AreEqual("Disconnect", connect.Text);
+            Assert.AreEqual(Handshake.XOnXOff, Get<SerialPort>(form, "serial3").Handshake);
         }
 
         [Test]
