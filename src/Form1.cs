@@ -1631,7 +1631,7 @@ NAK, text will be sent again for maximum of five times. Timeout is about one min
 
             if (DialogResult.OK.Equals(savefile.ShowDialog()))
             {
-                txtSavepath.Text = savefile.FileName.Substring(0,savefile.FileName.LastIndexOf('\\'));
+                txtSavepath.Text = savefile.FileName.Substring(0,savefile.FileName.LastIndexOf(Path.DirectorySeparatorChar));
             }
         }
 
