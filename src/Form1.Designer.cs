@@ -783,6 +783,7 @@ namespace WindowsApplication1
             this.Name = "Form1";
             this.ShowInTaskbar = false;
             this.Text = "Lumina Mach Int 3.8";
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Form1_FormClosing);
             this.Load += new System.EventHandler(this.Form1_Load);
             this.Resize += new System.EventHandler(this.Form1_Resize);
             this.tabControl1.ResumeLayout(false);

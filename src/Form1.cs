@@ -64,9 +64,10 @@ namespace WindowsApplication1
                     label1.Text = "Error: " + ex;
                 }
                 // The button switches to Disconnect and the timer and buffer are created even when
-                // Open failed, so the next press takes the close path.
+                // Open failed, so the next press takes the close path. The timer raises Elapsed on
+                // the UI thread, where AddRecieve1 also uses the buffer.
                 connectMach1.Text = "Disconnect";
-                timer1 = new System.Timers.Timer(timerstop);
+                timer1 = new System.Timers.Timer(timerstop) { SynchronizingObject = this };
                 timer1.Elapsed += timer1_Elapsed;
                 receivedB1 = new StringBuilder();
                 GC.KeepAlive(timer1);
@@ -112,7 +113,7 @@ namespace WindowsApplication1
                     label14.Text = "Error: " + ex;
                 }
                 button9.Text = "Disconnect";
-                timer2 = new System.Timers.Timer(timerstop);
+                timer2 = new System.Timers.Timer(timerstop) { SynchronizingObject = this };
                 timer2.Elapsed += timer2_Elapsed;
                 receivedB2 = new StringBuilder();
                 GC.KeepAlive(timer2);
@@ -155,7 +156,7 @@ namespace WindowsApplication1
                     label16.Text = "Error: " + ex;
                 }
                 button6.Text = "Disconnect";
-                timer3 = new System.Timers.Timer(timerstop);
+                timer3 = new System.Timers.Timer(timerstop) { SynchronizingObject = this };
                 timer3.Elapsed += timer3_Elapsed;
                 receivedB3 = new StringBuilder();
                 GC.KeepAlive(timer3);
@@ -199,20 +200,23 @@ namespace WindowsApplication1
         }
         private void serial1_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
-            // DataReceived is raised on a secondary thread. Invoke runs the read and every control
-            // update on the UI thread and blocks until they finish.
-            this.Invoke(new EventHandler(AddRecieve1));
+            // DataReceived is raised on a secondary thread. BeginInvoke queues the read and every
+            // control update for the UI thread without waiting, so Disconnect can close the port
+            // meanwhile; a read queued before that finds no port and does nothing.
+            this.BeginInvoke(new EventHandler(AddRecieve1));
         }
         private void serial2_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
-            this.Invoke(new EventHandler(AddRecieve2));
+            this.BeginInvoke(new EventHandler(AddRecieve2));
         }
         private void serial3_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
-            this.Invoke(new EventHandler(AddRecieve3));
+            this.BeginInvoke(new EventHandler(AddRecieve3));
         }
         private void AddRecieve1(object s, EventArgs  e)
         {
+            if (serial1 == null)
+                return;
             string temp=serial1.ReadExisting();
             receivedB1.Append(temp);
 
@@ -232,6 +236,8 @@ namespace WindowsApplication1
         }
         private void AddRecieve2(object s, EventArgs e)
         {
+            if (serial2 == null)
+                return;
             string temp = serial2.ReadExisting();
             receivedB2.Append(temp);
 
@@ -248,6 +254,8 @@ namespace WindowsApplication1
         }
         private void AddRecieve3(object s, EventArgs e)
         {
+            if (serial3 == null)
+                return;
             string temp = serial3.ReadExisting();
             receivedB3.Append(temp);
 
@@ -1844,12 +1852,15 @@ NAK, text will be sent again for maximum of five times. Timeout is about one min
         }
 
 
+        private void Form1_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            // Closing goes ahead only on Yes. No or Cancel keep the form open.
+            if (!DialogResult.Yes.Equals(MessageBox.Show("Are you sure you want to Close this Application", "Close Application?", MessageBoxButtons.YesNoCancel)))
+                e.Cancel = true;
+        }
+
         protected override void Dispose(bool disposing)
         {
-            // Disposal goes ahead only on Yes. No or Cancel return without disposing components or
-            // the base form.
-            if (!DialogResult.Yes.Equals(MessageBox.Show("Are you sure you want to Close this Application", "Close Application?", MessageBoxButtons.YesNoCancel)))
-                return;
             if (disposing && (components != null))
             {
                 components.Dispose();

@@ -14,7 +14,7 @@ namespace WindowsApplication1
     /// Drives Form1 as Program runs it: a working folder holding mach.ini, then Show, which runs
     /// Form1_Load. Mono raises no DataReceived, so a reading is put into the tab's buffer and
     /// ReadData1 is called as AddRecieve1 does. Private members are reached through reflection.
-    /// No Form1 is disposed or finalized, since its Dispose asks in a message box.
+    /// Closing a Form1 asks in a message box, so only the window test closes one, answering No.
     /// </summary>
     [TestFixture]
     public class Form1Tests
@@ -54,7 +54,6 @@ namespace WindowsApplication1
             if (ini != null)
                 File.WriteAllText(Path.Combine(dir, "mach.ini"), ini);
             Form1 form = new Form1();
-            GC.SuppressFinalize(form);
             form.Show();
             Application.DoEvents();
             return form;
@@ -239,9 +238,18 @@ namespace WindowsApplication1
             Receive(form, "L\r+00.50\r\x03");
             Assert.AreEqual("R\r-01.25\r\nL\r+00.50\r\x03", File.ReadAllText(txt));
             Assert.AreEqual(0, buffer.Length);
-            // Timer path: whatever the buffer holds is written.
+            // Timer path: whatever the buffer holds is written, on the form's thread.
             Receive(form, "R\r-01.00\r\n");
-            Call(form, "timer1_Elapsed", null, null);
+            int thread = 0;
+            Get<RichTextBox>(form, "notes").TextChanged += delegate { thread = Thread.CurrentThread.ManagedThreadId; };
+            Get<System.Timers.Timer>(form, "timer1").Interval = 50;
+            Stopwatch watch = Stopwatch.StartNew();
+            while (thread == 0 && watch.ElapsedMilliseconds < 10000)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.AreEqual(Thread.CurrentThread.ManagedThreadId, thread, "the timer wrote off the form's thread");
             Assert.AreEqual("R\r-01.00\r\n", File.ReadAllText(txt));
 
             object man = Mach(Device("OTHER", dir));
@@ -413,7 +421,10 @@ namespace WindowsApplication1
             Button connect = Get<Button>(form, "button6");
             Label status = Get<Label>(form, "label16");
             Assert.AreEqual("Disconnect", connect.Text);
+            // Data arrives and Disconnect is pressed before the form reads it.
+            Call(form, "serial3_DataReceived", null, null);
             Call(form, "button6_Click", connect, EventArgs.Empty);
+            Application.DoEvents();
             Assert.AreEqual("Status: Inactive", status.Text);
             Assert.AreEqual("Connect", connect.Text);
             Call(form, "button6_Click", connect, EventArgs.Empty);
@@ -433,6 +444,23 @@ namespace WindowsApplication1
             Assert.AreEqual(FormWindowState.Normal, form.WindowState);
             Call(form, "button2_Click", null, EventArgs.Empty);
             Assert.AreEqual(700, form.Width);
+
+            // Closing asks first, and No keeps the form open.
+            bool closed = false;
+            form.FormClosed += delegate { closed = true; };
+            System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer();
+            answer.Interval = 100;
+            answer.Tick += delegate
+            {
+                for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
+                    if (Application.OpenForms[i].Text == "Close Application?")
+                        Application.OpenForms[i].DialogResult = DialogResult.No;
+            };
+            answer.Start();
+            form.Close();
+            answer.Stop();
+            Assert.IsFalse(closed);
+            Assert.IsTrue(form.Visible);
         }
     }
 }
