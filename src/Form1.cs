@@ -178,7 +178,8 @@ namespace WindowsApplication1
 
         private void serial1_ErrorReceived(object sender, SerialErrorReceivedEventArgs e)
         {
-            label17.Text = "Serial 1 Error : " + "The method or operation is not implemented. serial1_errorreceived " + "\r\n" + e;
+            // Raised on a secondary thread, like DataReceived, so the label is set on the UI thread.
+            this.BeginInvoke(new MethodInvoker(delegate { label17.Text = "Serial 1 Error : " + "The method or operation is not implemented. serial1_errorreceived " + "\r\n" + e; }));
         }
 
         private void serial2_PinChanged(object sender, SerialPinChangedEventArgs e)
@@ -187,7 +188,7 @@ namespace WindowsApplication1
 
         private void serial2_ErrorReceived(object sender, SerialErrorReceivedEventArgs e)
         {
-            label17.Text = "Serial 2: " + "The method or operation is not implemented. serial1_errorreceived";
+            this.BeginInvoke(new MethodInvoker(delegate { label17.Text = "Serial 2: " + "The method or operation is not implemented. serial1_errorreceived"; }));
         }
 
         private void serial3_PinChanged(object sender, SerialPinChangedEventArgs e)
@@ -196,7 +197,7 @@ namespace WindowsApplication1
 
         private void serial3_ErrorReceived(object sender, SerialErrorReceivedEventArgs e)
         {
-            label17.Text = "Serial 3: " + "The method or operation is not implemented. serial1_errorreceived";
+            this.BeginInvoke(new MethodInvoker(delegate { label17.Text = "Serial 3: " + "The method or operation is not implemented. serial1_errorreceived"; }));
         }
         private void serial1_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
@@ -510,8 +511,8 @@ namespace WindowsApplication1
         public void setIniValue(string pattern, string value)
         {
             // Replaces the first key= line in place, drops later duplicates and appends the key if
-            // absent, then rewrites the whole file. If the file can't be read, nothing is written
-            // and the error is swallowed.
+            // absent, then rewrites the whole file. If the file can't be read or written, the
+            // error is shown in label17.
             try
             {
                 System.IO.StreamReader reader = new System.IO.StreamReader(inifile);
@@ -553,6 +554,7 @@ namespace WindowsApplication1
             }
             catch (Exception ex)
             {
+                label17.Text = "Unable to save settings to inifile. \r\n   " + inifile + "\r\n\r\n" + ex;
             }
 
         }
@@ -1704,7 +1706,9 @@ NAK, text will be sent again for maximum of five times. Timeout is about one min
 
         private void button7_Click(object sender, EventArgs e)
         {
-            richTextBox1.Text = makeKRXML( File.ReadAllText("c:\\Users\\jdoe\\desktop\\mach1.txt"));
+            string debugDir = "c:\\Users\\jdoe\\desktop\\mach1.txt";
+            if (File.Exists(debugDir))
+                richTextBox1.Text = makeKRXML( File.ReadAllText(debugDir));
         }
 
         private void label17_VisibleChanged(object sender, EventArgs e)
