@@ -116,7 +116,7 @@ namespace WindowsApplication1
             this.connectMach1.TabIndex = 1;
             this.connectMach1.Text = "Connect";
             this.connectMach1.UseVisualStyleBackColor = false;
-            this.connectMach1.Click += new System.EventHandler(this.button1_Click);
+            this.connectMach1.Click += new System.EventHandler(this.connectMach1_Click);
             // 
             // chkTextOut
             // 
@@ -356,7 +356,7 @@ namespace WindowsApplication1
             this.deviceName.Name = "deviceName";
             this.deviceName.Size = new System.Drawing.Size(164, 21);
             this.deviceName.TabIndex = 55;
-            this.deviceName.SelectedIndexChanged += new System.EventHandler(this.comboBox1_SelectedIndexChanged);
+            this.deviceName.SelectedIndexChanged += new System.EventHandler(this.deviceName_SelectedIndexChanged);
             // 
             // richTextBox1
             // 
@@ -444,7 +444,7 @@ namespace WindowsApplication1
             this.configureMach1.TabIndex = 61;
             this.configureMach1.Text = "Configure";
             this.configureMach1.UseVisualStyleBackColor = false;
-            this.configureMach1.Click += new System.EventHandler(this.button3_Click);
+            this.configureMach1.Click += new System.EventHandler(this.configureMach1_Click);
             // 
             // tabPage2
             // 
@@ -647,7 +647,7 @@ namespace WindowsApplication1
             this.checkBox1.TabIndex = 61;
             this.checkBox1.Text = "EOF Character in Hex";
             this.checkBox1.UseVisualStyleBackColor = true;
-            this.checkBox1.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged_1);
+            this.checkBox1.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
             // 
             // ackNum
             // 
@@ -671,7 +671,7 @@ namespace WindowsApplication1
             this.sendAck.TabIndex = 59;
             this.sendAck.Text = "Write Response";
             this.sendAck.UseVisualStyleBackColor = true;
-            this.sendAck.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.sendAck.CheckedChanged += new System.EventHandler(this.sendAck_CheckedChanged);
             // 
             // button2
             // 
@@ -760,7 +760,7 @@ namespace WindowsApplication1
             this.button1.TabIndex = 67;
             this.button1.Text = "Create Startup & Desktop Shortcut";
             this.button1.UseVisualStyleBackColor = false;
-            this.button1.Click += new System.EventHandler(this.button1_Click_1);
+            this.button1.Click += new System.EventHandler(this.button1_Click);
             // 
             // Form1
             // 

@@ -39,7 +39,7 @@ namespace WindowsApplication1
             this.Width = 355;
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void connectMach1_Click(object sender, EventArgs e)
         {
             // The button text holds the connection state. The previous port is closed before a new
             // one is built from the tab's Machine. Handlers are attached before Open so the first
@@ -89,7 +89,7 @@ namespace WindowsApplication1
         }
 
         /// <summary>
-        /// Same as button1_Click for the second tab, port, timer and buffer.
+        /// Same as connectMach1_Click for the second tab, port, timer and buffer.
         /// </summary>
         private void button9_Click(object sender, EventArgs e)
         {
@@ -132,7 +132,7 @@ namespace WindowsApplication1
         }
 
         /// <summary>
-        /// Same as button1_Click for the third tab, port, timer and buffer.
+        /// Same as connectMach1_Click for the third tab, port, timer and buffer.
         /// </summary>
         private void button6_Click(object sender, EventArgs e)
         {
@@ -1323,7 +1323,7 @@ namespace WindowsApplication1
         /// Handles deviceName changes by loading preset port settings into the controls. Nothing is
         /// stored until Save Settings.
         /// </summary>
-        private void comboBox1_SelectedIndexChanged(object sender, EventArgs e)
+        private void deviceName_SelectedIndexChanged(object sender, EventArgs e)
         {
             
             if (deviceName.Text.Equals("TOPCON CL-2500 /CL-100"))
@@ -1496,7 +1496,7 @@ NAK, text will be sent again for maximum of five times. Timeout is about one min
         {
 
         }
-        private void button3_Click(object sender, EventArgs e)
+        private void configureMach1_Click(object sender, EventArgs e)
         {
             groupBox1.Enabled = true;
             if (tabPage1.Tag != null)
@@ -1574,11 +1574,11 @@ NAK, text will be sent again for maximum of five times. Timeout is about one min
                 if (tabControl1.SelectedIndex == 0)
                 {
                     if (connectMach1.Text.Equals("Connect"))
-                        button1_Click(null, null);
+                        connectMach1_Click(null, null);
                     else
                     {
-                        button1_Click(null, null);
-                        button1_Click(null, null);
+                        connectMach1_Click(null, null);
+                        connectMach1_Click(null, null);
                     }
                 }
                 else if (tabControl1.SelectedIndex == 1)
@@ -1620,7 +1620,7 @@ NAK, text will be sent again for maximum of five times. Timeout is about one min
                     // Each tab holds one of these connect buttons, so only that tab's connection
                     // toggles.
                     if(tp.Controls[i].Equals(connectMach1))
-                        button1_Click(null,null);
+                        connectMach1_Click(null,null);
                     if(tp.Controls[i].Equals(button9))
                         button9_Click(null,null);
                     if(tp.Controls[i].Equals(button6))
@@ -1733,10 +1733,9 @@ NAK, text will be sent again for maximum of five times. Timeout is about one min
             }
         }
 
-        private void checkBox1_CheckedChanged(object sender, EventArgs e)
+        private void sendAck_CheckedChanged(object sender, EventArgs e)
         {
-            // Wired to sendAck. The ack code and the CR option show only while acknowledgement is
-            // on.
+            // The ack code and the CR option show only while acknowledgement is on.
             ackNum.Visible = sendAck.Checked;
             writeln_resp.Visible = sendAck.Checked;
         }
@@ -1751,13 +1750,13 @@ NAK, text will be sent again for maximum of five times. Timeout is about one min
 
         }
 
-        private void checkBox1_CheckedChanged_1(object sender, EventArgs e)
+        private void checkBox1_CheckedChanged(object sender, EventArgs e)
         {
-            // Wired to checkBox1, the end-of-output character option.
+            // checkBox1 is the end-of-output character option.
             numericUpDown1.Visible = checkBox1.Checked;
         }
 
-        private void button1_Click_1(object sender, EventArgs e)
+        private void button1_Click(object sender, EventArgs e)
         {
             // A .url file is plain text, and Windows opens it from the Desktop and Startup folders.
             // The program reads mach.ini from its working folder, so the shortcut starts it in its

@@ -174,7 +174,7 @@ namespace WindowsApplication1
         public void SaveSettings_KeepsWritelnResponse()
         {
             Form1 form = Start(null);
-            Call(form, "button3_Click", null, EventArgs.Empty);
+            Call(form, "configureMach1_Click", null, EventArgs.Empty);
             ComboBox device = Get<ComboBox>(form, "deviceName");
             device.SelectedItem = "Canon RK-TX";
             PickPort(form);
@@ -195,7 +195,7 @@ namespace WindowsApplication1
             Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", Path.Combine(dir, "Desktop"));
             try
             {
-                Call(form, "button1_Click_1", null, EventArgs.Empty);
+                Call(form, "button1_Click", null, EventArgs.Empty);
             }
             finally
             {
@@ -396,7 +396,7 @@ namespace WindowsApplication1
         {
             Form1 form = Start("mach0=" + Device("TOPCON KR-8800", dir) + "\r\n");
             GroupBox settings = Get<GroupBox>(form, "groupBox1");
-            Call(form, "button3_Click", null, EventArgs.Empty);
+            Call(form, "configureMach1_Click", null, EventArgs.Empty);
             Assert.IsTrue(settings.Enabled);
             Assert.AreEqual("TOPCON KR-8800", Get<ComboBox>(form, "deviceName").Text);
             TabControl tabs = Get<TabControl>(form, "tabControl1");
