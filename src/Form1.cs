@@ -296,7 +296,6 @@ namespace WindowsApplication1
         private void ReadData1(object s, EventArgs e)
         {
             string temp = receivedB1.ToString();
-            int len = temp.Length;
             label12.Text = "Data Last Received: " + DateTime.Now.ToString();
             richTextBox3.Text = temp;
                  
@@ -429,7 +428,6 @@ namespace WindowsApplication1
         private void ReadData2(object s, EventArgs e)
         {
             string temp = receivedB2.ToString();
-            int len = temp.Length;
             label13.Text = "Data Last Received: " + DateTime.Now.ToString();
             notes.Text = temp; 
             
@@ -455,7 +453,6 @@ namespace WindowsApplication1
         private void ReadData3(object s, EventArgs e)
         {
             string temp = receivedB3.ToString();
-            int len = temp.Length;
             label15.Text = "Data Last Received: " + DateTime.Now.ToString();
             notes.Text = temp; 
             
@@ -488,7 +485,6 @@ namespace WindowsApplication1
             {
                 System.IO.StreamReader reader = new System.IO.StreamReader(inifile);
                 string line;
-                int count = 0;
                 while ((line = reader.ReadLine()) != null)
                 {
 
@@ -497,7 +493,6 @@ namespace WindowsApplication1
                         reader.Close();
                         return line.Substring(value.Length + 1);
                     }
-                    count++;
                 }
                 reader.Close();
             }
@@ -519,7 +514,6 @@ namespace WindowsApplication1
                 System.Collections.ArrayList placeHolder = new System.Collections.ArrayList();
                 string line;
                 bool found = false;
-                int count = 0;
                 while ((line = reader.ReadLine()) != null)
                 {
                     if (line.StartsWith(pattern + "="))
@@ -532,7 +526,6 @@ namespace WindowsApplication1
                     }
                     else
                         placeHolder.Add(line);
-                    count++;
                 }
                 reader.Close();
                 if (!found)
@@ -1659,7 +1652,7 @@ NAK, text will be sent again for maximum of five times. Timeout is about one min
                 groupBox1.Enabled = false;
             }
             else
-                displayMan((Machine)((TabPage)tabControl1.SelectedTab).Tag);
+                displayMan((Machine)tabControl1.SelectedTab.Tag);
         }
 
         private void button8_Click(object sender, EventArgs e)
@@ -1836,8 +1829,7 @@ NAK, text will be sent again for maximum of five times. Timeout is about one min
             // If these threads are different, it returns true.
             if (this.InvokeRequired)
             {
-                ShowMeDelegate d = new ShowMeDelegate(ShowMe);
-                this.Invoke(d, new object[] { });
+                this.Invoke(new ShowMeDelegate(ShowMe));
             }
             else
             {

@@ -61,8 +61,7 @@ namespace WindowsApplication1
         {
             // Values are written unescaped, so none may contain a double quote, which is where
             // getAttr stops reading.
-            string xml = "<Device name=\""+name+"\" port=\""+port+"\" baud=\""+baud+"\" databits=\""+dbits+"\" parity=\""+parity+"\" stopbits=\""+sbits+"\" handshake=\""+hshake+"\" outputxml=\""+outputxml+"\" outputTxt=\""+outputtxt+"\" outputDir=\""+outputdir+"\" sendAck=\""+sendAck+"\" ackNum=\""+ackNum+"\" chkOutputChar=\""+chkOutputChar+"\" outputChar=\""+outputChar+"\" outputcsv=\""+outputcsv+"\" outputcpm=\""+outputcpm+"\" writeln_resp=\"" + writeln_resp + "\"/>";
-            return xml;
+            return "<Device name=\""+name+"\" port=\""+port+"\" baud=\""+baud+"\" databits=\""+dbits+"\" parity=\""+parity+"\" stopbits=\""+sbits+"\" handshake=\""+hshake+"\" outputxml=\""+outputxml+"\" outputTxt=\""+outputtxt+"\" outputDir=\""+outputdir+"\" sendAck=\""+sendAck+"\" ackNum=\""+ackNum+"\" chkOutputChar=\""+chkOutputChar+"\" outputChar=\""+outputChar+"\" outputcsv=\""+outputcsv+"\" outputcpm=\""+outputcpm+"\" writeln_resp=\"" + writeln_resp + "\"/>";
         }
         public static Machine getMach(string xml)
         {
@@ -95,8 +94,7 @@ namespace WindowsApplication1
             string notes = "";
 
             
-            Machine machine = new Machine(name,port,baud,parity,dbits,sbits,hand,notes,outputxml,outputtxt,outputcsv,outputDir,sendAck,ackNum,chkOutputChar,outputChar,outputcpm,writeln_resp);
-            return machine;
+            return new Machine(name,port,baud,parity,dbits,sbits,hand,notes,outputxml,outputtxt,outputcsv,outputDir,sendAck,ackNum,chkOutputChar,outputChar,outputcpm,writeln_resp);
         }
         public static string getAttr(string xml,string name)
         {
