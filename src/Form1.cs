@@ -391,7 +391,7 @@ namespace WindowsApplication1
                     if (chkLogging.Checked)
                     {
                         File.AppendAllText(man.outputdir + "\\" + name + "\\" + name + ".log", temp + "------START------\r\n");
-                        File.AppendAllText(man.outputdir + "\\" + name + "\\" + name + "chk.log", outPutHex(temp) + "------START------\r\n");
+                        File.AppendAllText(man.outputdir + "\\" + name + "\\" + name + "chk.log", outPutCharCodes(temp) + "------START------\r\n");
                     }
                 }
                 catch (Exception ex)
@@ -410,7 +410,7 @@ namespace WindowsApplication1
         /// Returns the text, a newline, then each char code in decimal followed by a space. For
         /// example, "R1" gives "R1", newline, "82 49 ", newline.
         /// </summary>
-        private string outPutHex(string val)
+        private string outPutCharCodes(string val)
         {
             StringBuilder ret = new StringBuilder();
             ret.Append(val);
@@ -1699,9 +1699,9 @@ NAK, text will be sent again for maximum of five times. Timeout is about one min
 
         private void button7_Click(object sender, EventArgs e)
         {
-            string debugDir = "c:\\Users\\jdoe\\desktop\\mach1.txt";
-            if (File.Exists(debugDir))
-                richTextBox1.Text = makeKRXML( File.ReadAllText(debugDir));
+            string debugFile = "c:\\Users\\jdoe\\desktop\\mach1.txt";
+            if (File.Exists(debugFile))
+                richTextBox1.Text = makeKRXML( File.ReadAllText(debugFile));
         }
 
         private void label17_VisibleChanged(object sender, EventArgs e)
@@ -1718,10 +1718,10 @@ NAK, text will be sent again for maximum of five times. Timeout is about one min
 
         private void label10_DoubleClick(object sender, EventArgs e)
         {
-            string debugDir = "C:\\Users\\jdoe\\Desktop\\LUMINA DOCS\\Integrations\\machines\\krdata\\mach1.txt";
-            if (File.Exists(debugDir))
+            string debugFile = "C:\\Users\\jdoe\\Desktop\\LUMINA DOCS\\Integrations\\machines\\krdata\\mach1.txt";
+            if (File.Exists(debugFile))
             {
-                notes.Text = File.ReadAllText(debugDir);
+                notes.Text = File.ReadAllText(debugFile);
                 MessageBox.Show(makeKRXML(notes.Text));
             }
         }
